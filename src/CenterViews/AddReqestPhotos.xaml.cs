@@ -1,0 +1,18 @@
+namespace GarvaVia.CenterViews
+{
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [XamlFilePath("CenterViews\\AddReqestPhotos.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AddReqestPhotos : ContentPage
+    {
+        /// <summary>
+        /// Placeholder page; its XAML shows only a static welcome label.
+        /// </summary>
+        public AddReqestPhotos(int Req_id)
+        {
+            InitializeComponent();
+        }
+    }
+}

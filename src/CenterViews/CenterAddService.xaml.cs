@@ -1,0 +1,68 @@
+namespace GarvaVia.CenterViews
+{
+    using GarvaVia.CenterViews;
+    using GarvaVia.Models;
+    using Newtonsoft.Json;
+    using System;
+    using System.Net;
+    using System.Net.Http;
+    using System.Text;
+
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [XamlFilePath("CenterViews\\CenterAddService.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CenterAddService : ContentPage
+    {
+        public CenterAddService()
+        {
+            InitializeComponent();
+        }
+
+        private async void BTN_AddService_Clicked(object sender, EventArgs e)
+        {
+            Myservice s = new Myservice();
+            s.Service_Name = Service_Name.Text;
+            s.Service_Notes = Notes.Text;
+            decimal price;
+            // Runs before any request is built: empty or non-numeric text fails TryParse under the
+            // current culture and shows the same rejection message as a 406 reply.
+            if (!decimal.TryParse(Service_Price.Text, out price))
+            {
+                await DisplayAlert("خطا", "هذا البيانات غير مقبوله . من فضلك اعد تصحيحها", "موافق");
+                return;
+            }
+            s.Service_Price = price;
+            s.Status = Status.Text;
+            s.centerId = publicValues.CenterID;
+
+            string url = "http://services-api.example/api/Services/";
+            HttpClient client = new HttpClient();
+
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(s), Encoding.UTF8, "application/json");
+            var result = await client.PostAsync(url, content);
+            // Only 200 counts as success; any other 2xx, such as 201, falls through to the generic
+            // error.
+            if (result.StatusCode == HttpStatusCode.OK)
+            {
+                await DisplayAlert("رسالة", "تم حفظ الحاله بنجاح", "موافق");
+                // Replacing MainPage discards the current navigation stack instead of popping
+                // back.
+                Application.Current.MainPage = new CenterMaster(publicValues.Current_user_Name);
+            }
+            else if (result.StatusCode == HttpStatusCode.NotAcceptable)
+            {
+                await DisplayAlert("خطا", "هذا البيانات غير مقبوله . من فضلك اعد تصحيحها", "موافق");
+            }
+            else if (result.StatusCode == HttpStatusCode.NotModified)
+            {
+                await DisplayAlert("خطا", "لم يتم ارسال الطلب", "موافق");
+            }
+            else
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace GarvaVia.CenterViews
+{
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [XamlFilePath("CenterViews\\CenterHome.xaml")]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CenterHome : ContentPage
+    {
+        /// <summary>
+        /// Shows only the static labels defined in CenterHome.xaml.
+        /// </summary>
+        public CenterHome()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using System.Net.Http;
+
+using GarvaVia.MenuItems;
+using GarvaVia.PublicViews;
+
+namespace GarvaVia.CenterViews
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CenterMaster : MasterDetailPage
+    {
+        public List<CenterMasterPageItem> MenuLIst { get; set; }
+        public string usr_name = "";
+
+        public CenterMaster(string usrName)
+        {
+            usr_name = usrName;
+
+            // Stores the name globally before any page is built, so screens created later from
+            // this menu can read the current user.
+            publicValues.setmyCurrent_user_Name(usr_name);
+            InitializeComponent();
+
+            MenuLIst = new List<CenterMasterPageItem>();
+            // userrName exists only after InitializeComponent, so this must follow it.
+            userrName.Text = usr_name;
+
+            //add menu Items
+            var page1 = new CenterMasterPageItem() { Title = "Center Home", Icon = "home.png", TargetType = typeof(CenterHome) };
+            var page2 = new CenterMasterPageItem() { Title = "Requests", Icon = "request2.png", TargetType = typeof(CenterMyRequests) };
+            var page3 = new CenterMasterPageItem() { Title = "Add New Service", Icon = "service.png", TargetType = typeof(CenterAddService) };
+            var page4 = new CenterMasterPageItem() { Title = "Add New Request", Icon = "request.png", TargetType = typeof(NewRequest) };
+            var page5 = new CenterMasterPageItem() { Title = "Search Request", Icon = "search.png", TargetType = typeof(CenterSearchRequest) };
+
+
+
+            // The log-out entry is told apart by its target type, not its title;
+            // OnMenuItemSelected checks for searchPage.
+            var page6 = new CenterMasterPageItem() { Title = "LogOut", Icon = "logout.png", TargetType = typeof(PublicViews.searchPage) };
+
+            MenuLIst.Add(page1);
+            MenuLIst.Add(page2);
+            MenuLIst.Add(page3);
+            MenuLIst.Add(page4);
+            MenuLIst.Add(page5);
+            MenuLIst.Add(page6);
+            navigationDrawerList.ItemsSource = MenuLIst;
+
+            // Replaces the empty NavigationPage declared in XAML so the centre home shows first.
+            Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(CenterHome)));
+        }
+
+        private void OnMenuItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            // Selection is cleared to null when the list is reset, which raises this event again.
+            var item = (CenterMasterPageItem)e.SelectedItem;
+            if (item == null)
+                return;
+
+            var page = item.TargetType;
+            if (item.TargetType == typeof(GarvaVia.PublicViews.searchPage))
+            {
+                // Log-out opens the public search screen modally instead of swapping Detail.
+                Navigation.PushModalAsync(new PublicViews.searchPage());
+            }
+            else
+            {
+                // Each pick builds a fresh page and navigation stack, so earlier detail history is
+                // dropped.
+                Detail = new NavigationPage((Page)Activator.CreateInstance(page));
+            }
+            // Closes the drawer after either choice.
+            IsPresented = false;
+        }
+    }
+}

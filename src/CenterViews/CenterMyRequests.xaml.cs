@@ -1,0 +1,51 @@
+using GarvaVia.Models;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Newtonsoft.Json;
+
+namespace GarvaVia.CenterViews
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CenterMyRequests : ContentPage
+    {
+       
+        public string myUserName = publicValues.getmyCurrent_user_Name();
+        public CenterMyRequests()
+		{
+			InitializeComponent ();
+            DownloaddataAsync();
+        }
+        private async void OnRefreshing(object sender, EventArgs e)
+        {
+            ListView listView = sender as ListView;
+            listView.IsRefreshing = true;
+            await DownloaddataAsync();
+            await Task.Delay(2000);
+            listView.IsRefreshing = false;
+        }
+        private async Task DownloaddataAsync()
+        {
+            string url = "http://requests-api.example/api/CenterReq/getmyCenterReq/" + myUserName;
+            HttpClient client = new HttpClient();
+            string response = await client.GetStringAsync(url);
+            List<CenterRequest> centerrequests = JsonConvert.DeserializeObject<List<CenterRequest>>(response);
+            centName.Text = centerrequests[0].CenterName;
+            publicValues.CenterID = centerrequests[0].centId;
+            if (centerrequests[0].Id == 0)
+            {
+                centerrequests.RemoveAt(0);
+            }
+            datatestListView.ItemsSource = centerrequests;
+        }
+        private async void datatestListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            var repair = e.SelectedItem as CenterRequest;
+            await Navigation.PushAsync(new CenterRequestDetails(repair.Id));
+        }
+
+    }
+}

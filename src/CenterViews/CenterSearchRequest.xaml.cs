@@ -1,0 +1,43 @@
+using GarvaVia.Models;
+using Newtonsoft.Json;
+using System;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using System.Xml.Serialization;
+
+namespace GarvaVia.CenterViews
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CenterSearchRequest : ContentPage
+    {
+        public CenterSearchRequest()
+        {
+            InitializeComponent();
+        }
+        private async void Request_SearchButtonPressed(object sender, EventArgs e)
+        {
+            string n = req_srch.Text;
+            string url = $"http://tracking-api.example/api/Request_Status1/GetRequest_Num/" + n;
+
+            HttpClient client = new HttpClient();
+            string response = await client.GetStringAsync(url);
+            // The service replies with a bare JSON integer, and zero means no request has that
+            // number.
+            var results = JsonConvert.DeserializeObject<int>(response);
+
+            if (results != 0)
+            {
+                // Replacing MainPage instead of pushing a page leaves no back navigation to this
+                // search page.
+                Application.Current.MainPage = new CenterRequestDetails((int)results);
+            }
+
+            else
+            {
+                await DisplayAlert("رساله", "لايوجد طلب بهذا الرقم", "موافق");
+            }
+
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using GarvaVia.MenuItems;
+using GarvaVia.PublicViews;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace GarvaVia.ClientViews
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ClientMaster : MasterDetailPage
+    {
+        /// <summary>
+        /// Bound as the drawer's ItemsSource; the order of entries sets the order of the menu rows.
+        /// </summary>
+        public List<ClientMasterPageItem> MenuLIst { get; set; }
+        public ClientMaster(string username)
+        {
+            // Stored before any page is built, so the profile page created below can read the
+            // current user name.
+            publicValues.setmyCurrent_user_Name(username);
+            InitializeComponent();
+            MenuLIst = new List<ClientMasterPageItem>();
+
+            this.userrName.Text = username;
+
+            var page1 = new ClientMasterPageItem() { Title = "my requests", Icon = "request2.png", TargetType = typeof(RequestsPage) };
+            var page2 = new ClientMasterPageItem() { Title = "profile", Icon = "profile.png", TargetType = typeof(Client_myProfile) };
+            var page3 = new ClientMasterPageItem() { Title = "Log out", Icon = "logout.png", TargetType = typeof(searchPage) };
+
+            MenuLIst.Add(page1);
+            MenuLIst.Add(page2);
+            MenuLIst.Add(page3);
+
+            navigationDrawerList.ItemsSource = MenuLIst;
+            // The profile page is the first detail page shown, before any menu entry is picked.
+            Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(Client_myProfile)));
+        }
+
+        void OnMenuItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            var item = (ClientMasterPageItem)e.SelectedItem;
+            // The handler can run with a null selection; such events are ignored.
+            if (item == null)
+                return;
+            var type = item.TargetType;
+
+            // Log out covers the whole page modally instead of swapping the detail page.
+            if (item.TargetType == typeof(searchPage))
+            {
+                Navigation.PushModalAsync(new searchPage());
+            }
+            else 
+            Detail = new NavigationPage((Page)Activator.CreateInstance(type));
+            // Closes the drawer after any choice.
+            IsPresented = false;
+        }
+
+    }
+}
