@@ -32,7 +32,7 @@ namespace GarvaVia.AdminViews
             client.Notes = Notes.Text;
             // This is device local time, not UTC.
             client.Create_Date = DateTime.Now;
-            var uri = new Uri("http://api.example/api/Categories/");
+            var uri = new Uri(publicValues.ApiUrl + "Categories/");
             HttpClient httpClient = new HttpClient();
             HttpContent content = new StringContent(JsonConvert.SerializeObject(client), Encoding.UTF8, "application/json");
 

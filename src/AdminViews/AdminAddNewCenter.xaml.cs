@@ -28,7 +28,7 @@ namespace GarvaVia.AdminViews
         
             async Task downloadData()
         {
-            string url = "http://api.tracking.example/api/Categories/";
+            string url = publicValues.ApiUrl + "Categories/";
             HttpClient client1 = new HttpClient();
             var json1 = await client1.GetStringAsync(url);
             List<myCategory> items = JsonConvert.DeserializeObject<List<myCategory>>(json1);
@@ -97,7 +97,7 @@ namespace GarvaVia.AdminViews
             center.Create_Date = DateTime.Now;
 
             ///API INTIGRATION
-            string url = "http://api.tracking.example/api/Centers/PostCenter/";
+            string url = publicValues.ApiUrl + "Centers/PostCenter/";
             HttpClient client = new HttpClient();
 
             HttpContent CenterinJson = new StringContent(JsonConvert.SerializeObject(center), Encoding.UTF8, "application/json");

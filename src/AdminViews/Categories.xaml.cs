@@ -39,7 +39,7 @@ namespace GarvaVia.AdminViews
         /// </summary>
         private async Task LoadmyData()
         {
-            string uri = "http://api.tracker.example/api/Categories/";
+            string uri = publicValues.ApiUrl + "Categories/";
 
             HttpClient client = new HttpClient();
                 var responseString = await client.GetStringAsync(uri);

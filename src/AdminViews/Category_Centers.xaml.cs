@@ -37,7 +37,7 @@ namespace GarvaVia.AdminViews
 
         private async Task LoadmyData()
         {
-            string uri = "http://api.tracker.example/api/Centers/GetCategoryCenters/"+catId;
+            string uri = publicValues.ApiUrl + "Centers/GetCategoryCenters/"+catId;
 
             HttpClient client = new HttpClient();
             var responseString = await client.GetStringAsync(uri);

@@ -41,7 +41,7 @@ namespace GarvaVia.AdminViews
         {
             // The center id is appended to the path as the last segment, so id 7 requests
             // ".../getAdmin_CenterDetails/7".
-            string url = "https://api.example/api/Centers/getAdmin_CenterDetails/" + centId;
+            string url = publicValues.ApiUrl + "Centers/getAdmin_CenterDetails/" + centId;
             var httpClient = new HttpClient();
             var content = await httpClient.GetStringAsync(url);
             var datalist = JsonConvert.DeserializeObject<Admin_CenterModel>(content);

@@ -42,7 +42,7 @@ namespace GarvaVia.CenterViews
             }
             else
             {
-                string url1 = "http://tracking-api.example/api/CenterReq/postmyCenterReq/";
+                string url1 = publicValues.ApiUrl + "CenterReq/postmyCenterReq/";
                 var client = new HttpClient();
 
                 HttpContent content1 = new StringContent(

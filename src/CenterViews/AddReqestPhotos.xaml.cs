@@ -3,7 +3,6 @@ namespace GarvaVia.CenterViews
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePath("CenterViews\\AddReqestPhotos.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AddReqestPhotos : ContentPage
     {

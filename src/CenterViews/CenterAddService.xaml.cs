@@ -11,7 +11,6 @@ namespace GarvaVia.CenterViews
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePath("CenterViews\\CenterAddService.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CenterAddService : ContentPage
     {
@@ -37,7 +36,7 @@ namespace GarvaVia.CenterViews
             s.Status = Status.Text;
             s.centerId = publicValues.CenterID;
 
-            string url = "http://services-api.example/api/Services/";
+            string url = publicValues.ApiUrl + "Services/";
             HttpClient client = new HttpClient();
 
             HttpContent content = new StringContent(JsonConvert.SerializeObject(s), Encoding.UTF8, "application/json");

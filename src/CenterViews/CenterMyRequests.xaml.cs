@@ -29,7 +29,7 @@ namespace GarvaVia.CenterViews
         }
         private async Task DownloaddataAsync()
         {
-            string url = "http://requests-api.example/api/CenterReq/getmyCenterReq/" + myUserName;
+            string url = publicValues.ApiUrl + "CenterReq/getmyCenterReq/" + myUserName;
             HttpClient client = new HttpClient();
             string response = await client.GetStringAsync(url);
             List<CenterRequest> centerrequests = JsonConvert.DeserializeObject<List<CenterRequest>>(response);

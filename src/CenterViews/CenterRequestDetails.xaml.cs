@@ -40,13 +40,13 @@ namespace GarvaVia.CenterViews
         {
             // History list loads first; if this request fails, the detail labels below are not
             // filled either.
-            string myIpV4 = "http://requests-api.example/api/Request_Status1/" + id;
+            string myIpV4 = publicValues.ApiUrl + "Request_Status1/" + id;
             var client = new HttpClient();
             var thString = await client.GetStringAsync(myIpV4);
             var Details = JsonConvert.DeserializeObject<List<Client_myRequestStates>>(thString);
             DataListView.ItemsSource = Details;
 
-            string myIpV44 = "http://requests-api.example/api/ClintRequests1/" + id;
+            string myIpV44 = publicValues.ApiUrl + "ClintRequests1/" + id;
             var client1 = new HttpClient();
             var thString1 = await client1.GetStringAsync(myIpV44);
             var DetailRequest = JsonConvert.DeserializeObject<client_MyRequest>(thString1);

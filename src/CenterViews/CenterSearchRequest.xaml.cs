@@ -18,7 +18,7 @@ namespace GarvaVia.CenterViews
         private async void Request_SearchButtonPressed(object sender, EventArgs e)
         {
             string n = req_srch.Text;
-            string url = $"http://tracking-api.example/api/Request_Status1/GetRequest_Num/" + n;
+            string url = publicValues.ApiUrl + "Request_Status1/GetRequest_Num/" + n;
 
             HttpClient client = new HttpClient();
             string response = await client.GetStringAsync(url);

@@ -38,7 +38,7 @@ namespace GarvaVia.CenterViews
         {
 
         
-            string url = "http://services-api.example/api/Services/GetmyServices/" + user_name;
+            string url = publicValues.ApiUrl + "Services/GetmyServices/" + user_name;
 
             centerUserName.Text = user_name;
             HttpClient http = new HttpClient();
@@ -78,7 +78,7 @@ namespace GarvaVia.CenterViews
 
 
 
-            string postUrl = "http://services-api.example/api/Services/Postrequest/";
+            string postUrl = publicValues.ApiUrl + "Services/Postrequest/";
             HttpClient httpClient = new HttpClient();
             var json = JsonConvert.SerializeObject(centerRequest);
             HttpContent content = new StringContent(json, Encoding.UTF8, "application/json");

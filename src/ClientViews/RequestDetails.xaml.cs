@@ -32,14 +32,14 @@ namespace GarvaVia.ClientViews
 
         async Task DownloaddataAsync(int id)
         {
-            var curl1 = $"http://requests-api.example/api/Request_Status1/{id}";
+            var curl1 = publicValues.ApiUrl + "Request_Status1/" + id;
             var client1 = new HttpClient();
             String json1 = await client1.GetStringAsync(curl1);
             var data1 = JsonConvert.DeserializeObject<List<Client_myRequestStates>>(json1);
 
             DataListView.ItemsSource = data1;
 
-            var curl = $"http://requests-api.example/api/ClintRequests1/{id}";
+            var curl = publicValues.ApiUrl + "ClintRequests1/" + id;
             var client = new HttpClient();
             String json = await client.GetStringAsync(curl);
             var data = JsonConvert.DeserializeObject<client_MyRequest>(json);

@@ -39,7 +39,7 @@ namespace GarvaVia.ClientViews
 
         async Task DownloaddataAsync()
         {
-            string url = "http://requests-api.example/api/ClintRequests1/getmyClintReques/"+username;
+            string url = publicValues.ApiUrl + "ClintRequests1/getmyClintReques/"+username;
 
             var http = new HttpClient();
             var response = await http.GetStringAsync(url);

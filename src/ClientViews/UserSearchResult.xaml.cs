@@ -49,7 +49,7 @@ namespace GarvaVia.ClientViews
         {
             // A null number becomes an empty path segment; escaping keeps characters such as '/'
             // or '?' from changing the route.
-            string url = "http://api-host.example/api/Request_Status1/GetRequest_StatusByreqNum/" + Uri.EscapeDataString(reqestNum ?? string.Empty);
+            string url = publicValues.ApiUrl + "Request_Status1/GetRequest_StatusByreqNum/" + Uri.EscapeDataString(reqestNum ?? string.Empty);
 
             HttpClient httpclient = new HttpClient();
 
@@ -60,7 +60,7 @@ namespace GarvaVia.ClientViews
 
             DataListView.ItemsSource = data;
 
-            String url4 = "http://api-host.example/api/usr/Getusr/" + Uri.EscapeDataString(reqestNum ?? string.Empty);
+            String url4 = publicValues.ApiUrl + "usr/Getusr/" + Uri.EscapeDataString(reqestNum ?? string.Empty);
             HttpClient h4 = new HttpClient();
             var cont = JsonConvert.DeserializeObject<Models.client_MyRequest>(await h4.GetStringAsync(url4));
             Request_Number.Text = cont.Request_Number;

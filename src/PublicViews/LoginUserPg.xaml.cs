@@ -24,7 +24,7 @@ namespace GarvaVia.PublicViews
 
             var name = clientName.Text;
             var password = clientPass.Text;
-            const string URL = "https://tracking-api.example/api/Logs/";
+            string URL = publicValues.ApiUrl + "Logs/";
 
             var loginValid = new LoginValid();
             // Empty entries leave Email or Password null, which Newtonsoft serializes as JSON

@@ -16,7 +16,7 @@ namespace GarvaVia.PublicViews
         /// Base address of the links service; it is fetched on page construction and again on every
         /// pull-to-refresh.
         /// </summary>
-        private readonly string Uri2 = "http://tracking-api.example/api/usr/GetMylists/";
+        private readonly string Uri2 = publicValues.ApiUrl + "usr/GetMylists/";
         public searchPage()
         {
             InitializeComponent();
