@@ -4,10 +4,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using GarvaVia;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
-namespace GarvaVia.Phone
+namespace PhoneStandIn
 {
     /// <summary>
     /// One alert as the phone showed it.
@@ -62,6 +63,10 @@ namespace GarvaVia.Phone
             return Run(() =>
             {
                 var app = new App();
+                // The platform draws each page as it is shown; a drawn page can show alerts.
+                Show(app.MainPage);
+                app.DescendantAdded += (sender, e) => Show(e.Element);
+                app.ModalPushed += (sender, e) => Show(e.Modal);
                 app.PropertyChanged += (sender, e) =>
                 {
                     if (e.PropertyName == nameof(Application.MainPage))
@@ -110,45 +115,45 @@ namespace GarvaVia.Phone
             {
                 var text = new StringBuilder();
                 text.AppendLine("== " + (page.Title ?? page.GetType().Name) + " (" + page.GetType().Name + ")");
-                PrintElement(page, text, "");
+                PrintElement(page, text);
                 return text.ToString();
             });
         }
 
-        static void PrintElement(Element element, StringBuilder text, string indent)
+        static void PrintElement(Element element, StringBuilder text)
         {
             switch (element)
             {
                 case Label label when !string.IsNullOrEmpty(label.Text):
-                    text.AppendLine(indent + label.Text);
+                    text.AppendLine(label.Text);
                     break;
                 case Button button:
-                    text.AppendLine(indent + "[" + button.Text + "]");
+                    text.AppendLine("[" + button.Text + "]");
                     break;
                 case Entry entry:
-                    text.AppendLine(indent + entry.Placeholder + ": " + entry.Text);
+                    text.AppendLine(entry.Placeholder + ": " + entry.Text);
                     break;
                 case Picker picker:
-                    text.AppendLine(indent + picker.Title + ": " + (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")
+                    text.AppendLine(picker.Title + ": " + (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")
                         + " of " + string.Join(", ", picker.Items));
                     break;
                 case ListView list:
                     foreach (var cell in ((ITemplatedItemsView<Cell>)list).TemplatedItems)
-                        PrintRow(cell, text, indent);
+                        PrintRow(cell, text);
                     return;
             }
             foreach (var child in ((IElementController)element).LogicalChildren)
-                PrintElement(child, text, indent + "  ");
+                PrintElement(child, text);
         }
 
-        static void PrintRow(Cell cell, StringBuilder text, string indent)
+        static void PrintRow(Cell cell, StringBuilder text)
         {
             var row = new StringBuilder();
             if (cell is TextCell textCell)
                 row.Append(textCell.Text + " | " + textCell.Detail);
             else if (cell is ViewCell viewCell)
                 row.Append(string.Join(" | ", viewCell.View.Descendants().OfType<Label>().Select(l => l.Text)));
-            text.AppendLine(indent + "- " + row);
+            text.AppendLine("- " + row);
         }
 
         static void ShowAlert(AlertArguments alert)
@@ -173,6 +178,12 @@ namespace GarvaVia.Phone
             lock (Errors)
                 Errors.Add(e);
             Console.WriteLine("error: " + e);
+        }
+
+        static void Show(Element element)
+        {
+            foreach (var shown in Enumerable.Prepend(element.Descendants(), element).OfType<VisualElement>())
+                shown.IsPlatformEnabled = true;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
-namespace GarvaVia.Phone
+namespace PhoneStandIn
 {
     /// <summary>
     /// The phone's main thread: one thread that runs the posted work in order, so the pages'

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using Xamarin.Forms;
 
-namespace GarvaVia.Phone
+namespace PhoneStandIn
 {
     static class Program
     {
