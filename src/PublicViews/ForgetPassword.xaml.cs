@@ -1,4 +1,9 @@
+using GarvaVia.Models;
+using Newtonsoft.Json;
 using System;
+using System.Net;
+using System.Net.Http;
+using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -19,10 +24,27 @@ namespace GarvaVia.PublicViews
             await Navigation.PushModalAsync(new PublicViews.LoginUserPg());
         }
 
-        private void SendPass_Button_Clicked(object sender, EventArgs e)
+        private async void SendPass_Button_Clicked(object sender, EventArgs e)
         {
-            // The alert is not awaited, so the handler returns while it is still open.
-            DisplayAlert("رساله", "تم ارسال الباسوورد الي ايميلك", "اوك");
+            var loginValid = new LoginValid();
+            loginValid.Email = userEmail.Text;
+            var httpClient = new HttpClient();
+            var httpContent = new StringContent(JsonConvert.SerializeObject(loginValid), Encoding.UTF8, "application/json");
+
+            // The API mails the password where an account has this email, and answers 404 where none has.
+            var response = await httpClient.PostAsync(publicValues.ApiUrl + "usr/SendPass/", httpContent);
+            if (response.StatusCode == HttpStatusCode.OK)
+            {
+                await DisplayAlert("رساله", "تم ارسال الباسوورد الي ايميلك", "اوك");
+            }
+            else if (response.StatusCode == HttpStatusCode.NotFound)
+            {
+                await DisplayAlert("تنبيه", "هذا البريد غير مسجل", "اوك");
+            }
+            else
+            {
+                await DisplayAlert("تنبيه", "هناك خطأ ما", "اوك");
+            }
         }
     }
 }

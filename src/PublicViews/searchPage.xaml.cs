@@ -53,6 +53,7 @@ namespace GarvaVia.PublicViews
 
             //bind it to the list view
             LinksList.ItemsSource = myVideos.myLinks;
+            ServicesList.ItemsSource = myVideos.KhadmatList;
         }
         private void SearchBar_SearchButtonPressed(object sender, EventArgs e)
         {

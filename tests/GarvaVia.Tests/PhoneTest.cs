@@ -31,6 +31,8 @@ namespace GarvaVia.Tests
         public void Dispose()
         {
             api.StopAsync().GetAwaiter().GetResult();
+            // What would have stopped the app on a phone fails the test.
+            Assert.Empty(Phone.Errors);
         }
 
         /// <summary>
@@ -111,6 +113,19 @@ namespace GarvaVia.Tests
                 var menu = master.FindByName<ListView>("navigationDrawerList");
                 menu.SelectedItem = ((System.Collections.IEnumerable)menu.ItemsSource).Cast<object>()
                     .First(item => (string)item.GetType().GetProperty("Title").GetValue(item) == title);
+            });
+        }
+
+        /// <summary>
+        /// Taps the tab of that title on the tabbed page on screen.
+        /// </summary>
+        protected static void Tab(string title)
+        {
+            var page = Phone.Screen;
+            Phone.Run(() =>
+            {
+                var tabs = (TabbedPage)page.Parent;
+                tabs.CurrentPage = tabs.Children.First(tab => tab.Title == title);
             });
         }
 
