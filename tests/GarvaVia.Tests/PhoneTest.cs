@@ -117,6 +117,19 @@ namespace GarvaVia.Tests
         }
 
         /// <summary>
+        /// Picks the item shown as that text, once the picker lists it.
+        /// </summary>
+        protected static void Pick(string pickerName, string text)
+        {
+            WaitFor(() => Find<Picker>(pickerName).Items.Contains(text), text + " in " + pickerName);
+            Phone.Run(() =>
+            {
+                var picker = Find<Picker>(pickerName);
+                picker.SelectedIndex = picker.Items.IndexOf(text);
+            });
+        }
+
+        /// <summary>
         /// Taps the tab of that title on the tabbed page on screen.
         /// </summary>
         protected static void Tab(string title)
