@@ -4,9 +4,11 @@ namespace GarvaVia.CenterViews
     using GarvaVia.Models;
     using Newtonsoft.Json;
     using System;
+    using System.Collections.Generic;
     using System.Net;
     using System.Net.Http;
     using System.Text;
+    using System.Threading.Tasks;
 
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
@@ -17,6 +19,17 @@ namespace GarvaVia.CenterViews
         public CenterAddService()
         {
             InitializeComponent();
+            // Not awaited, as the other pages load their data: the signed-in center's id comes
+            // with its requests.
+            downloadCenterID();
+        }
+
+        async Task downloadCenterID()
+        {
+            string url = publicValues.ApiUrl + "CenterReq/getmyCenterReq/" + publicValues.getmyCurrent_user_Name();
+            HttpClient client = new HttpClient();
+            List<CenterRequest> centerrequests = JsonConvert.DeserializeObject<List<CenterRequest>>(await client.GetStringAsync(url));
+            publicValues.CenterID = centerrequests[0].centId;
         }
 
         private async void BTN_AddService_Clicked(object sender, EventArgs e)

@@ -28,9 +28,7 @@ namespace GarvaVia.CenterViews
 
             if (results != 0)
             {
-                // Replacing MainPage instead of pushing a page leaves no back navigation to this
-                // search page.
-                Application.Current.MainPage = new CenterRequestDetails((int)results);
+                await Navigation.PushAsync(new CenterRequestDetails((int)results));
             }
 
             else
