@@ -109,7 +109,9 @@ namespace GarvaVia.Tests
             var page = Phone.Screen;
             Phone.Run(() =>
             {
-                var master = page.Parent as FlyoutPage ?? (FlyoutPage)page.Parent.Parent;
+                Element master = page;
+                while (!(master is FlyoutPage))
+                    master = master.Parent;
                 var menu = master.FindByName<ListView>("navigationDrawerList");
                 menu.SelectedItem = ((System.Collections.IEnumerable)menu.ItemsSource).Cast<object>()
                     .First(item => (string)item.GetType().GetProperty("Title").GetValue(item) == title);
