@@ -38,7 +38,7 @@ namespace GarvaVia.Api
         public static WebApplication Build(string[] args)
         {
             var builder = WebApplication.CreateBuilder(args);
-            builder.Logging.SetMinimumLevel(LogLevel.Warning);
+            builder.Logging.SetMinimumLevel(LogLevel.Warning).AddFilter("Microsoft.Hosting.Lifetime", LogLevel.Information);
             // The JSON field names are the models' own.
             builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
             var app = builder.Build();
