@@ -51,11 +51,13 @@ namespace GarvaVia.Api
                     return reply();
             }
 
+            string CenterName(Request r) => store.Centers.FirstOrDefault(c => c.Id == r.centerId)?.center_Name;
+
             object ClientRequest(Request r) => new
             {
                 r.Id,
                 r.Request_Number,
-                center_Name = store.Centers.FirstOrDefault(c => c.Id == r.centerId)?.center_Name,
+                center_Name = CenterName(r),
                 r.Requested_Service_Name,
                 r.Requested_Service_ID,
                 r.Request_Create_Date,
@@ -124,7 +126,7 @@ namespace GarvaVia.Api
                 Results.Ok(store.Requests.Where(r => r.ClientName == userName).Select(r => new
                 {
                     r.Request_Number,
-                    center_Name = store.Centers.FirstOrDefault(c => c.Id == r.centerId)?.center_Name,
+                    center_Name = CenterName(r),
                     r.Id,
                 }).ToList())));
 

@@ -22,6 +22,9 @@ namespace PhoneStandIn
         public override string ToString() => Title + ": " + Message + " [" + Button + "]";
     }
 
+    /// <summary>
+    /// Alerts, addresses and errors all come on the main thread, so its lists need no lock.
+    /// </summary>
     public static class Phone
     {
         static readonly object alertSubscriber = new object();
@@ -159,8 +162,7 @@ namespace PhoneStandIn
         static void ShowAlert(AlertArguments alert)
         {
             var shown = new Alert { Title = alert.Title, Message = alert.Message, Button = alert.Cancel };
-            lock (Alerts)
-                Alerts.Add(shown);
+            Alerts.Add(shown);
             Console.WriteLine("alert: " + shown);
             // The pages' alerts have one button; pressing it closes the alert.
             alert.SetResult(false);
@@ -168,15 +170,13 @@ namespace PhoneStandIn
 
         internal static void Opened(Uri uri)
         {
-            lock (OpenedAddresses)
-                OpenedAddresses.Add(uri.AbsoluteUri);
+            OpenedAddresses.Add(uri.AbsoluteUri);
             Console.WriteLine("browser opens: " + uri.AbsoluteUri);
         }
 
         internal static void Failed(Exception e)
         {
-            lock (Errors)
-                Errors.Add(e);
+            Errors.Add(e);
             Console.WriteLine("error: " + e);
         }
 
