@@ -19,10 +19,11 @@ namespace GarvaVia.CenterViews
         public CenterAddService()
         {
             InitializeComponent();
-            // Not awaited, as the other pages load their data: the signed-in center's id comes
-            // with its requests.
-            downloadCenterID();
+            // The signed-in center's id comes with its requests; Save waits for it.
+            centerIDLoaded = downloadCenterID();
         }
+
+        Task centerIDLoaded;
 
         async Task downloadCenterID()
         {
@@ -47,6 +48,7 @@ namespace GarvaVia.CenterViews
             }
             s.Service_Price = price;
             s.Status = Status.Text;
+            await centerIDLoaded;
             s.centerId = publicValues.CenterID;
 
             string url = publicValues.ApiUrl + "Services/";
