@@ -8,7 +8,7 @@ namespace GarvaVia
         /// <summary>
         /// Base address of the tracking API; every page builds its URLs from it.
         /// </summary>
-        public static string ApiUrl = publicValues.ApiUrl + "";
+        public static string ApiUrl = "http://tracking-api.example/api/";
 
         public static int myCategID;
         public static int CenterID;
