@@ -1,6 +1,7 @@
 // A stand-in for the tracking API server, written from the app's calls (see shared api.md):
 // an in-memory store, loaded from seed.json, answers each call the pages make.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
@@ -69,6 +70,8 @@ namespace GarvaVia.Api
                 .Select(s => new { s.Service_Status, s.Status_Details, s.Create_Date }).ToList();
 
             Center CenterOf(string userName) => store.Centers.FirstOrDefault(c => c.Center_email == userName);
+
+            int NextId(IEnumerable<int> ids) => ids.DefaultIfEmpty().Max() + 1;
 
             // Public: links, services list, accounts.
             api.MapGet("usr/GetMylists", () => Locked(() => Results.Ok(new { myLinks = store.Links, KhadmatList = store.Khadmat })));
@@ -168,7 +171,7 @@ namespace GarvaVia.Api
             {
                 if (store.Categories.Any(c => c.Category1 == category.Category1))
                     return Results.StatusCode(StatusCodes.Status403Forbidden);
-                category.Id = store.Categories.Select(c => c.Id).DefaultIfEmpty().Max() + 1;
+                category.Id = NextId(store.Categories.Select(c => c.Id));
                 store.Categories.Add(category);
                 return Results.Ok();
             }));
@@ -177,7 +180,7 @@ namespace GarvaVia.Api
             {
                 if (store.Centers.Any(c => c.Center_email == center.Center_email))
                     return Results.StatusCode(StatusCodes.Status403Forbidden);
-                center.Id = store.Centers.Select(c => c.Id).DefaultIfEmpty().Max() + 1;
+                center.Id = NextId(store.Centers.Select(c => c.Id));
                 store.Centers.Add(center);
                 return Results.Ok();
             }));
@@ -229,7 +232,7 @@ namespace GarvaVia.Api
             {
                 if (string.IsNullOrEmpty(service.Service_Name) || !store.Centers.Any(c => c.Id == service.centerId))
                     return Results.StatusCode(StatusCodes.Status406NotAcceptable);
-                service.Id = store.Services.Select(s => s.Id).DefaultIfEmpty().Max() + 1;
+                service.Id = NextId(store.Services.Select(s => s.Id));
                 store.Services.Add(service);
                 return Results.Ok();
             }));
@@ -247,7 +250,7 @@ namespace GarvaVia.Api
                 var number = store.Requests.Select(r => int.TryParse(r.Request_Number, out var n) ? n : 0).DefaultIfEmpty(1000).Max() + 1;
                 store.Requests.Add(new Request
                 {
-                    Id = store.Requests.Select(r => r.Id).DefaultIfEmpty().Max() + 1,
+                    Id = NextId(store.Requests.Select(r => r.Id)),
                     Request_Number = number.ToString(),
                     centerId = center.Id,
                     Requested_Service_ID = added.Requested_Service_ID,

@@ -37,7 +37,6 @@ namespace GarvaVia.Api
         public string Notes { get; set; }
         public string Status { get; set; }
         public DateTime Create_Date { get; set; }
-        public int Total_Requests { get; set; }
         public decimal Total_Paid { get; set; }
         public decimal Remain { get; set; }
     }
