@@ -6,9 +6,9 @@ namespace GarvaVia
     public static class publicValues
     {
         /// <summary>
-        /// Base address of the tracking API; every page builds its URLs from it.
+        /// Base address of the tracking API; every page builds its URLs from it, over HTTPS.
         /// </summary>
-        public static string ApiUrl = "http://tracking-api.example/api/";
+        public static string ApiUrl = "https://tracking-api.example/api/";
 
         public static int myCategID;
         public static int CenterID;

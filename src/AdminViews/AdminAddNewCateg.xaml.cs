@@ -36,7 +36,16 @@ namespace GarvaVia.AdminViews
             HttpClient httpClient = new HttpClient();
             HttpContent content = new StringContent(JsonConvert.SerializeObject(client), Encoding.UTF8, "application/json");
 
-            HttpResponseMessage response = await httpClient.PostAsync(uri, content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync(uri, content);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+                return;
+            }
             // Only 200 OK counts as saved. Any other status, including 201 Created, shows an error
             // and keeps the form open.
             if (response.StatusCode == HttpStatusCode.OK)

@@ -75,12 +75,17 @@ namespace GarvaVia.AdminViews
 
         async void BTN_AddCenter_Clicked(object sender, EventArgs e)
         {
+            // No category is chosen before the categories have come, or where there are none.
+            if (CategoriesSelect.SelectedItem == null)
+            {
+                await DisplayAlert("خطأ", "الرجاء ادخال كافة الحقول", "موافق");
+                return;
+            }
             //fill table info
             Center center = new Center();
             center.Center_email = Center_email.Text;
             center.center_Name = center_Name.Text;
-            // Taken from shared static state rather than the picker, so it is the last category
-            // chosen anywhere that wrote publicValues.myCategID.
+            // Taken from shared static state, which the picker's chosen category wrote.
             center.Center_Category = publicValues.myCategID;
             center.Center_Address = Center_Address.Text;
             center.Center_Mobile = Center_Mobile.Text;
@@ -102,7 +107,16 @@ namespace GarvaVia.AdminViews
 
             HttpContent CenterinJson = new StringContent(JsonConvert.SerializeObject(center), Encoding.UTF8, "application/json");
 
-            var post_response = await client.PostAsync(url, CenterinJson);
+            HttpResponseMessage post_response;
+            try
+            {
+                post_response = await client.PostAsync(url, CenterinJson);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+                return;
+            }
             // Only 200 counts as saved. 403 is read as the email already existing, 304 as the
             // request not being sent, and any other status falls to the generic error.
             if (post_response.StatusCode == HttpStatusCode.OK)

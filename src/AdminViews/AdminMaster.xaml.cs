@@ -40,9 +40,9 @@ namespace GarvaVia.AdminViews
             var type = item.TargetType;
             if (item.TargetType == typeof(GarvaVia.PublicViews.searchPage))
             {
-                // LogOut is shown modally over the whole admin page rather than as a detail page,
-                // so the drawer and admin detail stay underneath.
-                Navigation.PushModalAsync(new GarvaVia.PublicViews.searchPage());
+                // LogOut replaces the whole admin page with the search page, so Back cannot return
+                // to the drawer or the admin detail.
+                Application.Current.MainPage = new GarvaVia.PublicViews.searchPage();
             }
             else
             {
@@ -52,6 +52,8 @@ namespace GarvaVia.AdminViews
             }
             // Closes the drawer after either branch, so it is hidden once navigation starts.
             IsPresented = false;
+            // Clears the selection, so that the same entry can be picked again.
+            navigationDrawerList.SelectedItem = null;
             
         }
     }

@@ -29,7 +29,14 @@ namespace GarvaVia.AdminViews
         {
             var listView = sender as ListView;
             listView.IsRefreshing = true;
-            await LoadmyData();
+            try
+            {
+                await LoadmyData();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             await Task.Delay(2000);
             listView.IsRefreshing = false;
         }
@@ -44,8 +51,11 @@ namespace GarvaVia.AdminViews
             HttpClient client = new HttpClient();
                 var responseString = await client.GetStringAsync(uri);
                 List<myCategory> datatest = JsonConvert.DeserializeObject<List<myCategory>>(responseString);
-            // Each call adds two more rows and three more columns to the grid, so a second load
-            // grows the definitions again.
+            // Each call starts from an empty grid, so a second load replaces the cells and the
+            // definitions of the first.
+            CategoriesGrid.Children.Clear();
+            CategoriesGrid.RowDefinitions.Clear();
+            CategoriesGrid.ColumnDefinitions.Clear();
             CategoriesGrid.RowDefinitions.Add(new RowDefinition());
             CategoriesGrid.RowDefinitions.Add(new RowDefinition());
             CategoriesGrid.ColumnDefinitions.Add(new ColumnDefinition());

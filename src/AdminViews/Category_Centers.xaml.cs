@@ -29,7 +29,14 @@ namespace GarvaVia.AdminViews
         {
             var listView = sender as ListView;
             listView.IsRefreshing = true;
-            await LoadmyData();
+            try
+            {
+                await LoadmyData();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             // Keeps the refresh spinner up for 2 seconds after the data is already set.
             await Task.Delay(2000);
             listView.IsRefreshing = false;

@@ -30,7 +30,14 @@ namespace GarvaVia.AdminViews
             // Only the users ListView raises this handler, so sender is that list.
             var listView = sender as ListView;
             listView.IsRefreshing = true;
-            await DownloaddataAsync(Center_id);
+            try
+            {
+                await DownloaddataAsync(Center_id);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             // Keeps the refresh spinner visible two more seconds after the data has loaded.
             await Task.Delay(2000);
             listView.IsRefreshing = false;

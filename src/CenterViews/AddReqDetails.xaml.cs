@@ -54,7 +54,16 @@ namespace GarvaVia.CenterViews
                       Create_Date = System.DateTime.Now,
                   }), Encoding.UTF8, "application/json");
 
-                var response = await client.PostAsync(url1, content1);
+                HttpResponseMessage response;
+                try
+                {
+                    response = await client.PostAsync(url1, content1);
+                }
+                catch (Exception)
+                {
+                    await DisplayAlert("خطا", "حدث خطأ", "موافق");
+                    return;
+                }
                 // Only 200 counts as success; other 2xx codes such as 201 fall to the generic
                 // error.
                 if (response.StatusCode == HttpStatusCode.OK)

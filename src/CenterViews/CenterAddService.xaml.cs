@@ -48,14 +48,23 @@ namespace GarvaVia.CenterViews
             }
             s.Service_Price = price;
             s.Status = Status.Text;
-            await centerIDLoaded;
-            s.centerId = publicValues.CenterID;
+            HttpResponseMessage result;
+            try
+            {
+                await centerIDLoaded;
+                s.centerId = publicValues.CenterID;
 
-            string url = publicValues.ApiUrl + "Services/";
-            HttpClient client = new HttpClient();
+                string url = publicValues.ApiUrl + "Services/";
+                HttpClient client = new HttpClient();
 
-            HttpContent content = new StringContent(JsonConvert.SerializeObject(s), Encoding.UTF8, "application/json");
-            var result = await client.PostAsync(url, content);
+                HttpContent content = new StringContent(JsonConvert.SerializeObject(s), Encoding.UTF8, "application/json");
+                result = await client.PostAsync(url, content);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+                return;
+            }
             // Only 200 counts as success; any other 2xx, such as 201, falls through to the generic
             // error.
             if (result.StatusCode == HttpStatusCode.OK)

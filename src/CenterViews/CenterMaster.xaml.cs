@@ -63,8 +63,9 @@ namespace GarvaVia.CenterViews
             var page = item.TargetType;
             if (item.TargetType == typeof(GarvaVia.PublicViews.searchPage))
             {
-                // Log-out opens the public search screen modally instead of swapping Detail.
-                Navigation.PushModalAsync(new PublicViews.searchPage());
+                // Log-out replaces the whole center page with the public search screen, so Back
+                // cannot return to it.
+                Application.Current.MainPage = new PublicViews.searchPage();
             }
             else
             {
@@ -74,6 +75,7 @@ namespace GarvaVia.CenterViews
             }
             // Closes the drawer after either choice.
             IsPresented = false;
+            navigationDrawerList.SelectedItem = null;
         }
     }
 }

@@ -23,7 +23,14 @@ namespace GarvaVia.CenterViews
         {
             ListView listView = sender as ListView;
             listView.IsRefreshing = true;
-            await DownloaddataAsync();
+            try
+            {
+                await DownloaddataAsync();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             await Task.Delay(2000);
             listView.IsRefreshing = false;
         }

@@ -31,7 +31,14 @@ namespace GarvaVia.CenterViews
             // Assumes only the ListView raises this event; any other sender gives null here.
             ListView Send = sender as ListView;
             Send.IsRefreshing = true;
-            await DownloaddataAsync(MyId);
+            try
+            {
+                await DownloaddataAsync(MyId);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             // Keeps the refresh spinner visible at least two seconds after data has loaded.
             await Task.Delay(2000);
             Send.IsRefreshing = false;

@@ -21,7 +21,16 @@ namespace GarvaVia.CenterViews
             string url = publicValues.ApiUrl + "Request_Status1/GetRequest_Num/" + n;
 
             HttpClient client = new HttpClient();
-            string response = await client.GetStringAsync(url);
+            string response;
+            try
+            {
+                response = await client.GetStringAsync(url);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+                return;
+            }
             // The service replies with a bare JSON integer, and zero means no request has that
             // number.
             var results = JsonConvert.DeserializeObject<int>(response);

@@ -28,7 +28,14 @@ namespace GarvaVia.CenterViews
             var listView = sender as ListView;
             listView.IsRefreshing = true;
 
-            await downloadData();
+            try
+            {
+                await downloadData();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             await Task.Delay(2000);
             listView.IsRefreshing = false;
         }
@@ -66,6 +73,12 @@ namespace GarvaVia.CenterViews
 
         async void BTN_AddRequest_Clicked(object sender, EventArgs e)
         {
+            // No service is chosen before the services list has come, or where the center has none.
+            if (servicesSelect.SelectedItem == null)
+            {
+                await DisplayAlert("خطأ", "الرجاء ادخال كافة الحقول", "موافق");
+                return;
+            }
 
             CenterAddRequest centerRequest = new CenterAddRequest();
 
@@ -83,7 +96,16 @@ namespace GarvaVia.CenterViews
             var json = JsonConvert.SerializeObject(centerRequest);
             HttpContent content = new StringContent(json, Encoding.UTF8, "application/json");
 
-            var res = await httpClient.PostAsync(postUrl, content);
+            HttpResponseMessage res;
+            try
+            {
+                res = await httpClient.PostAsync(postUrl, content);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+                return;
+            }
 
             if (res.StatusCode == System.Net.HttpStatusCode.OK)
             {

@@ -45,15 +45,18 @@ namespace GarvaVia.ClientViews
                 return;
             var type = item.TargetType;
 
-            // Log out covers the whole page modally instead of swapping the detail page.
+            // Log out replaces the whole page with the search page instead of swapping the detail
+            // page, so Back cannot return to it.
             if (item.TargetType == typeof(searchPage))
             {
-                Navigation.PushModalAsync(new searchPage());
+                Application.Current.MainPage = new searchPage();
             }
             else 
             Detail = new NavigationPage((Page)Activator.CreateInstance(type));
             // Closes the drawer after any choice.
             IsPresented = false;
+            // Clears the selection, so that the same entry can be picked again.
+            navigationDrawerList.SelectedItem = null;
         }
 
     }

@@ -24,7 +24,14 @@ namespace GarvaVia.ClientViews
         {
             ListView lv = (ListView)sender;
             lv.IsRefreshing = true;  // can also be done in XAML as IsRefreshing="True"
-            await DownloaddataAsync(MyId);
+            try
+            {
+                await DownloaddataAsync(MyId);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             
             await Task.Delay(2000); // simulate longer request
             lv.IsRefreshing = false;

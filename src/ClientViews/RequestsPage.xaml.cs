@@ -30,7 +30,14 @@ namespace GarvaVia.ClientViews
             ListView listView = (ListView)sender;
             listView.IsRefreshing = true;
 
-            await DownloaddataAsync();
+            try
+            {
+                await DownloaddataAsync();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
 
             //Stop the Refreshing indicator
             await Task.Delay(2000);

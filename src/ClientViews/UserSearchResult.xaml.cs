@@ -33,7 +33,14 @@ namespace GarvaVia.ClientViews
             ListView listView = sender as ListView;
 
             listView.IsRefreshing = true;
-            await DownloaddataAsync(reqNum);
+            try
+            {
+                await DownloaddataAsync(reqNum);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
 
             // Keeps the refresh spinner visible two seconds longer after the reload completes.
             await Task.Delay(2000);

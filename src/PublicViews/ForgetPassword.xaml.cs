@@ -32,7 +32,16 @@ namespace GarvaVia.PublicViews
             var httpContent = new StringContent(JsonConvert.SerializeObject(loginValid), Encoding.UTF8, "application/json");
 
             // The API mails the password where an account has this email, and answers 404 where none has.
-            var response = await httpClient.PostAsync(publicValues.ApiUrl + "usr/SendPass/", httpContent);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync(publicValues.ApiUrl + "usr/SendPass/", httpContent);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("تنبيه", "هناك خطأ ما", "اوك");
+                return;
+            }
             if (response.StatusCode == HttpStatusCode.OK)
             {
                 await DisplayAlert("رساله", "تم ارسال الباسوورد الي ايميلك", "اوك");

@@ -37,7 +37,16 @@ namespace GarvaVia.PublicViews
 
             // The role comes from the response's reason phrase, not the body, so the server must
             // put the role name in the HTTP status line.
-            var httpResponseMessage = await httpClient.PostAsync(URL, httpContent);
+            HttpResponseMessage httpResponseMessage;
+            try
+            {
+                httpResponseMessage = await httpClient.PostAsync(URL, httpContent);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("تنبيه", "هناك خطأ ما", "اوك");
+                return;
+            }
             var Messagecheck = httpResponseMessage.ReasonPhrase;
             
             // Matches are exact and case-sensitive. "false" means rejected credentials, and any

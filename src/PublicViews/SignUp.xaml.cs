@@ -41,7 +41,16 @@ namespace GarvaVia.PublicViews
 
             HttpClient httpClient = new HttpClient();
             HttpContent content = new StringContent(JsonConvert.SerializeObject(user), Encoding.UTF8, "application/json");
-            HttpResponseMessage response = await httpClient.PostAsync(publicValues.ApiUrl + "usr/PostUsr/", content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await httpClient.PostAsync(publicValues.ApiUrl + "usr/PostUsr/", content);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+                return;
+            }
             // 200 saves the account as a client, 403 means the email has an account already.
             if (response.StatusCode == HttpStatusCode.OK)
             {

@@ -31,7 +31,14 @@ namespace GarvaVia.PublicViews
         {
             var listView = sender as ListView;
             listView.IsRefreshing = true;
-            await DownloaddataAsync();
+            try
+            {
+                await DownloaddataAsync();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("خطا", "حدث خطأ", "موافق");
+            }
             // Keeps the refresh spinner visible for two more seconds after the list has already
             // been rebound.
             await Task.Delay(2000);

@@ -109,6 +109,18 @@ namespace PhoneStandIn
         });
 
         /// <summary>
+        /// The phone's Back button: the page on top handles it first, else its modal page closes.
+        /// </summary>
+        public static void Back() => Run(() =>
+        {
+            var navigation = Application.Current.MainPage.Navigation;
+            var modals = navigation.ModalStack;
+            var top = modals.Count > 0 ? modals[modals.Count - 1] : Application.Current.MainPage;
+            if (!top.SendBackButtonPressed() && modals.Count > 0)
+                navigation.PopModalAsync();
+        });
+
+        /// <summary>
         /// The screen as text: its labels, buttons, entries, pickers and each list's rows.
         /// </summary>
         public static string Print()

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GarvaVia.AdminViews;
 using GarvaVia.PublicViews;
@@ -70,10 +71,43 @@ namespace GarvaVia.Tests
         }
 
         [Fact]
-        public void LogOutShowsTheSearchPage()
+        public void LogOutShowsTheSearchPageAndBackDoesNotReturn()
         {
             Menu("LogOut");
             WaitForScreen<searchPage>();
+            Phone.Back();
+            Assert.IsType<searchPage>(Phone.Screen);
+        }
+
+        [Fact]
+        public void WithTheNetworkLostSavingACenterOrACategoryTellsTheAdmin()
+        {
+            AddCenter("laptops@tracking.example", () => StopApi());
+            Assert.Equal("حدث خطأ", LastAlert(1).Message);
+            Assert.IsType<AdminAddNewCenter>(Phone.Screen);
+
+            AddCategory("Tablets");
+            Assert.Equal("حدث خطأ", LastAlert(2).Message);
+            Assert.IsType<AdminAddNewCateg>(Phone.Screen);
+        }
+
+        [Fact]
+        public void WithTheNetworkLostRefreshingACenterAndItsCategoryTellsTheAdmin()
+        {
+            Menu("Categories");
+            TapCategory("Phones");
+            Choose("datatestListView", "North Repair Center");
+            WaitFor(() => Phone.Screen.Parent is CenterDetails, "the center's details");
+            Tab("Users");
+            WaitFor(() => Rows("CenterusersListview").Length == 2, "the center's users");
+            StopApi();
+            Refresh("CenterusersListview");
+            Assert.Equal("حدث خطأ", LastAlert(1).Message);
+
+            Phone.Back();
+            WaitForScreen<Category_Centers>();
+            Refresh("datatestListView");
+            Assert.Equal("حدث خطأ", LastAlert(2).Message);
         }
 
         static void AddCategory(string name)
@@ -86,7 +120,7 @@ namespace GarvaVia.Tests
             Tap("Save");
         }
 
-        static void AddCenter(string email)
+        static void AddCenter(string email, Action beforeSave = null)
         {
             Menu("Add Center");
             WaitForScreen<AdminAddNewCenter>();
@@ -96,6 +130,7 @@ namespace GarvaVia.Tests
             Type("Center_Mobile", "0500000010");
             Type("Responsible_Person", "Nour");
             Pick("CategoriesSelect", "Computers");
+            beforeSave?.Invoke();
             Tap("Save");
         }
 

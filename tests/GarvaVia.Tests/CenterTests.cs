@@ -99,11 +99,73 @@ namespace GarvaVia.Tests
 
             Menu("LogOut");
             WaitForScreen<searchPage>();
+            Phone.Back();
+            Assert.IsType<searchPage>(Phone.Screen);
             Type("BTNSearchByService", "1003");
             Tap("Search");
             WaitFor(() => Phone.Screen.Parent is UserSearchResult, "the search result");
             WaitFor(() => Text("Request_Current_Status") == "New", "the new request");
             Assert.Equal("Battery replacement", Text("Requested_Service_Name"));
+        }
+
+        [Fact]
+        public void WithTheNetworkLostOrNoServiceChosenTheCentersFormsTellTheUser()
+        {
+            Menu("Add New Request");
+            WaitForScreen<NewRequest>();
+            Type("clientName", "client@tracking.example");
+            Pick("servicesSelect", "Battery replacement");
+            StopApi();
+            Tap("Add");
+            Assert.Equal("حدث خطأ", LastAlert(1).Message);
+
+            // The services list never comes, so no service is chosen.
+            Menu("Add New Request");
+            WaitForScreen<NewRequest>();
+            Type("clientName", "client@tracking.example");
+            Tap("Add");
+            Assert.Equal("الرجاء ادخال كافة الحقول", LastAlert(2).Message);
+
+            Menu("Search Request");
+            WaitForScreen<CenterSearchRequest>();
+            Type("req_srch", "1002");
+            Tap("Search");
+            Assert.Equal("حدث خطأ", LastAlert(3).Message);
+
+            Menu("Add New Service");
+            WaitForScreen<CenterAddService>();
+            Type("Service_Name", "Water damage");
+            Type("Service_Price", "250");
+            Tap("Save");
+            Assert.Equal("حدث خطأ", LastAlert(4).Message);
+            Assert.IsType<CenterAddService>(Phone.Screen);
+        }
+
+        [Fact]
+        public void WithTheNetworkLostSavingAStatusAndRefreshingTheRequestsTellTheUser()
+        {
+            Menu("Requests");
+            Choose("datatestListView", "1002");
+            WaitFor(() => Phone.Screen.Parent is CenterRequestDetails, "the request's details");
+            Tab("Request States");
+            WaitFor(() => Rows("DataListView").Length == 1, "the request's state");
+            Tap("Add Request Status");
+            WaitForScreen<AddReqDetails>();
+            Type("stateName", "Ready");
+            Type("details", "Collect it at the desk");
+            StopApi();
+            Tap("Save");
+            Assert.Equal("حدث خطأ", LastAlert(1).Message);
+
+            Phone.Back();
+            WaitFor(() => Phone.Screen.Parent is CenterRequestDetails, "the request's details");
+            Refresh("DataListView");
+            Assert.Equal("حدث خطأ", LastAlert(2).Message);
+
+            Phone.Back();
+            WaitForScreen<CenterMyRequests>();
+            Refresh("datatestListView");
+            Assert.Equal("حدث خطأ", LastAlert(3).Message);
         }
 
         [Fact]

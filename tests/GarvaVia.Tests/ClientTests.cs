@@ -28,6 +28,28 @@ namespace GarvaVia.Tests
 
             Menu("Log out");
             WaitForScreen<searchPage>();
+            Phone.Back();
+            Assert.IsType<searchPage>(Phone.Screen);
+        }
+
+        [Fact]
+        public void WithTheNetworkLostRefreshingARequestAndTheListTellsTheClient()
+        {
+            SignIn("client@tracking.example", "client");
+            WaitForScreen<Client_myProfile>();
+            Menu("my requests");
+            Choose("datatestListView", "1002");
+            WaitFor(() => Phone.Screen.Parent is RequestDetails, "the request's details");
+            Tab("Request Transactions");
+            WaitFor(() => Rows("DataListView").Length == 1, "the request's transaction");
+            StopApi();
+            Refresh("DataListView");
+            Assert.Equal("حدث خطأ", LastAlert(1).Message);
+
+            Phone.Back();
+            WaitForScreen<RequestsPage>();
+            Refresh("datatestListView");
+            Assert.Equal("حدث خطأ", LastAlert(2).Message);
         }
     }
 }

@@ -36,6 +36,11 @@ namespace GarvaVia.Tests
         }
 
         /// <summary>
+        /// Stops the API, as a phone that has lost its network finds it.
+        /// </summary>
+        protected void StopApi() => api.StopAsync().GetAwaiter().GetResult();
+
+        /// <summary>
         /// Waits a bounded time until the screen shows what is asked.
         /// </summary>
         protected static void WaitFor(Func<bool> shown, string what)
@@ -142,6 +147,16 @@ namespace GarvaVia.Tests
                 var tabs = (TabbedPage)page.Parent;
                 tabs.CurrentPage = tabs.Children.First(tab => tab.Title == title);
             });
+        }
+
+        /// <summary>
+        /// Pulls the list down to refresh it, and waits until its spinner stops.
+        /// </summary>
+        protected static void Refresh(string listName)
+        {
+            var list = Find<ListView>(listName);
+            Phone.Run(() => ((IListViewController)list).SendRefreshing());
+            WaitFor(() => !list.IsRefreshing, listName + " refreshed");
         }
 
         protected static string Text(string name) => Phone.Run(() => Find<Label>(name).Text);

@@ -32,6 +32,26 @@ namespace GarvaVia.Tests
         }
 
         [Fact]
+        public void WithTheNetworkLostRefreshingTheTrackedOrderAndTheLinksTellsTheUser()
+        {
+            WaitForScreen<searchPage>();
+            Type("BTNSearchByService", "1001");
+            Tap("Search");
+            WaitFor(() => Phone.Screen.Parent is UserSearchResult, "the search result");
+            Tab("Request Transactions");
+            WaitFor(() => Rows("DataListView").Length == 2, "two transactions");
+            StopApi();
+            Refresh("DataListView");
+            Assert.Equal("حدث خطأ", LastAlert(1).Message);
+
+            Phone.Back();
+            WaitForScreen<searchPage>();
+            Refresh("LinksList");
+            Assert.Equal("حدث خطأ", LastAlert(2).Message);
+            Assert.Equal(2, Rows("LinksList").Length);
+        }
+
+        [Fact]
         public void AUsefulLinkOpensInTheBrowser()
         {
             Choose("LinksList", "Warranty Rules");
@@ -109,6 +129,30 @@ namespace GarvaVia.Tests
             Type("userEmail", "client@tracking.example");
             Tap("Send Password");
             Assert.Equal("تم ارسال الباسوورد الي ايميلك", LastAlert(2).Message);
+        }
+
+        [Fact]
+        public void WithTheNetworkLostSignInSignUpAndForgottenPasswordTellTheUser()
+        {
+            OpenSignUp();
+            FillSignUp("new@tracking.example", "secret", "secret");
+            StopApi();
+            Tap("Register");
+            Assert.Equal("حدث خطأ", LastAlert(1).Message);
+
+            Tap("I have an account");
+            WaitForScreen<LoginUserPg>();
+            Type("clientName", "client@tracking.example");
+            Type("clientPass", "client");
+            Tap("SIGN IN");
+            Assert.Equal("هناك خطأ ما", LastAlert(2).Message);
+            Assert.IsType<LoginUserPg>(Phone.Screen);
+
+            Tap("Forgot password");
+            WaitForScreen<ForgetPassword>();
+            Type("userEmail", "client@tracking.example");
+            Tap("Send Password");
+            Assert.Equal("هناك خطأ ما", LastAlert(3).Message);
         }
 
         static void OpenSignUp()
