@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using GarvaVia.AdminViews;
 using GarvaVia.PublicViews;
@@ -82,7 +81,9 @@ namespace GarvaVia.Tests
         [Fact]
         public void WithTheNetworkLostSavingACenterOrACategoryTellsTheAdmin()
         {
-            AddCenter("laptops@tracking.example", () => StopApi());
+            FillCenter("laptops@tracking.example");
+            StopApi();
+            Tap("Save");
             Assert.Equal("حدث خطأ", LastAlert(1).Message);
             Assert.IsType<AdminAddNewCenter>(Phone.Screen);
 
@@ -120,7 +121,13 @@ namespace GarvaVia.Tests
             Tap("Save");
         }
 
-        static void AddCenter(string email, Action beforeSave = null)
+        static void AddCenter(string email)
+        {
+            FillCenter(email);
+            Tap("Save");
+        }
+
+        static void FillCenter(string email)
         {
             Menu("Add Center");
             WaitForScreen<AdminAddNewCenter>();
@@ -130,8 +137,6 @@ namespace GarvaVia.Tests
             Type("Center_Mobile", "0500000010");
             Type("Responsible_Person", "Nour");
             Pick("CategoriesSelect", "Computers");
-            beforeSave?.Invoke();
-            Tap("Save");
         }
 
         /// <summary>
