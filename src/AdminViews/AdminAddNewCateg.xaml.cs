@@ -26,15 +26,15 @@ namespace GarvaVia.AdminViews
         /// </summary>
         private async void BTN_AddCategory_Clicked(object sender, EventArgs e)
         {
-            myCategory client = new myCategory();
-            client.Category1 = Category.Text;
-            client.Status = Status.Text;
-            client.Notes = Notes.Text;
+            myCategory category = new myCategory();
+            category.Category1 = Category.Text;
+            category.Status = Status.Text;
+            category.Notes = Notes.Text;
             // This is device local time, not UTC.
-            client.Create_Date = DateTime.Now;
+            category.Create_Date = DateTime.Now;
             var uri = new Uri(publicValues.ApiUrl + "Categories/");
             HttpClient httpClient = new HttpClient();
-            HttpContent content = new StringContent(JsonConvert.SerializeObject(client), Encoding.UTF8, "application/json");
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(category), Encoding.UTF8, "application/json");
 
             HttpResponseMessage response;
             try

@@ -29,14 +29,14 @@ namespace GarvaVia.AdminViews
             async Task downloadData()
         {
             string url = publicValues.ApiUrl + "Categories/";
-            HttpClient client1 = new HttpClient();
-            var json1 = await client1.GetStringAsync(url);
-            List<myCategory> items = JsonConvert.DeserializeObject<List<myCategory>>(json1);
+            HttpClient client = new HttpClient();
+            var json = await client.GetStringAsync(url);
+            List<myCategory> items = JsonConvert.DeserializeObject<List<myCategory>>(json);
            
 
             // Builds new myCategory objects holding only these five fields from each downloaded
             // item.
-            List<myCategory> BookLibraryItems =items.Select(categ => new myCategory()
+            List<myCategory> categories =items.Select(categ => new myCategory()
             {
                 Id = categ.Id,
                 Category1 = categ.Category1,
@@ -46,12 +46,12 @@ namespace GarvaVia.AdminViews
 
             }).ToList();
 
-            CategoriesSelect.ItemsSource = BookLibraryItems;
+            CategoriesSelect.ItemsSource = categories;
             
             // Assigning SelectedItem raises SelectedIndexChanged, which copies this first
             // category's Id into publicValues.myCategID. An empty list gives null and leaves the
             // previous Id in place.
-            CategoriesSelect.SelectedItem = BookLibraryItems.FirstOrDefault();
+            CategoriesSelect.SelectedItem = categories.FirstOrDefault();
         }
 
         

@@ -25,10 +25,10 @@ namespace GarvaVia.CenterViews
             MyId = reqId;
             // Must run after InitializeComponent, which creates req_Id; before it the field is
             // null.
-            downloadDataandSave();
+            showRequestId();
         }
 
-        private void downloadDataandSave()
+        private void showRequestId()
         {
             req_Id.Text = MyId.ToString();
         }
@@ -42,10 +42,10 @@ namespace GarvaVia.CenterViews
             }
             else
             {
-                string url1 = publicValues.ApiUrl + "CenterReq/postmyCenterReq/";
+                string url = publicValues.ApiUrl + "CenterReq/postmyCenterReq/";
                 var client = new HttpClient();
 
-                HttpContent content1 = new StringContent(
+                HttpContent content = new StringContent(
                   JsonConvert.SerializeObject(new Request_Status
                   {
                       Client_Request = MyId,
@@ -57,7 +57,7 @@ namespace GarvaVia.CenterViews
                 HttpResponseMessage response;
                 try
                 {
-                    response = await client.PostAsync(url1, content1);
+                    response = await client.PostAsync(url, content);
                 }
                 catch (Exception)
                 {

@@ -50,8 +50,8 @@ namespace GarvaVia.CenterViews
         }
         private async void datatestListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
-            var repair = e.SelectedItem as CenterRequest;
-            await Navigation.PushAsync(new CenterRequestDetails(repair.Id));
+            var request = e.SelectedItem as CenterRequest;
+            await Navigation.PushAsync(new CenterRequestDetails(request.Id));
         }
 
     }

@@ -29,8 +29,8 @@ namespace GarvaVia.CenterViews
         private async void OnRefreshing(object sender, EventArgs e)
         {
             // Assumes only the ListView raises this event; any other sender gives null here.
-            ListView Send = sender as ListView;
-            Send.IsRefreshing = true;
+            ListView listView = sender as ListView;
+            listView.IsRefreshing = true;
             try
             {
                 await DownloaddataAsync(MyId);
@@ -41,22 +41,22 @@ namespace GarvaVia.CenterViews
             }
             // Keeps the refresh spinner visible at least two seconds after data has loaded.
             await Task.Delay(2000);
-            Send.IsRefreshing = false;
+            listView.IsRefreshing = false;
         }
         private async Task DownloaddataAsync(int id)
         {
             // History list loads first; if this request fails, the detail labels below are not
             // filled either.
-            string myIpV4 = publicValues.ApiUrl + "Request_Status1/" + id;
+            string statesUrl = publicValues.ApiUrl + "Request_Status1/" + id;
             var client = new HttpClient();
-            var thString = await client.GetStringAsync(myIpV4);
-            var Details = JsonConvert.DeserializeObject<List<Client_myRequestStates>>(thString);
+            var statesJson = await client.GetStringAsync(statesUrl);
+            var Details = JsonConvert.DeserializeObject<List<Client_myRequestStates>>(statesJson);
             DataListView.ItemsSource = Details;
 
-            string myIpV44 = publicValues.ApiUrl + "ClintRequests1/" + id;
-            var client1 = new HttpClient();
-            var thString1 = await client1.GetStringAsync(myIpV44);
-            var DetailRequest = JsonConvert.DeserializeObject<client_MyRequest>(thString1);
+            string requestUrl = publicValues.ApiUrl + "ClintRequests1/" + id;
+            var requestClient = new HttpClient();
+            var requestJson = await requestClient.GetStringAsync(requestUrl);
+            var DetailRequest = JsonConvert.DeserializeObject<client_MyRequest>(requestJson);
             
             Request_Number.Text = DetailRequest.Request_Number;
             Requested_Service_ID.Text = DetailRequest.Requested_Service_ID.ToString();

@@ -39,12 +39,12 @@ namespace GarvaVia.ClientViews
 
         async Task DownloaddataAsync(int id)
         {
-            var curl1 = publicValues.ApiUrl + "Request_Status1/" + id;
-            var client1 = new HttpClient();
-            String json1 = await client1.GetStringAsync(curl1);
-            var data1 = JsonConvert.DeserializeObject<List<Client_myRequestStates>>(json1);
+            var statesUrl = publicValues.ApiUrl + "Request_Status1/" + id;
+            var statesClient = new HttpClient();
+            String statesJson = await statesClient.GetStringAsync(statesUrl);
+            var states = JsonConvert.DeserializeObject<List<Client_myRequestStates>>(statesJson);
 
-            DataListView.ItemsSource = data1;
+            DataListView.ItemsSource = states;
 
             var curl = publicValues.ApiUrl + "ClintRequests1/" + id;
             var client = new HttpClient();

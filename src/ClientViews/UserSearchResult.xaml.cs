@@ -67,9 +67,9 @@ namespace GarvaVia.ClientViews
 
             DataListView.ItemsSource = data;
 
-            String url4 = publicValues.ApiUrl + "usr/Getusr/" + Uri.EscapeDataString(reqestNum ?? string.Empty);
-            HttpClient h4 = new HttpClient();
-            var cont = JsonConvert.DeserializeObject<Models.client_MyRequest>(await h4.GetStringAsync(url4));
+            String requestUrl = publicValues.ApiUrl + "usr/Getusr/" + Uri.EscapeDataString(reqestNum ?? string.Empty);
+            HttpClient requestClient = new HttpClient();
+            var cont = JsonConvert.DeserializeObject<Models.client_MyRequest>(await requestClient.GetStringAsync(requestUrl));
             Request_Number.Text = cont.Request_Number;
             Requested_Service_ID.Text = cont.Requested_Service_ID.ToString();
             Requested_Service_Name.Text = cont.Requested_Service_Name;

@@ -16,7 +16,7 @@ namespace GarvaVia.PublicViews
         /// Base address of the links service; it is fetched on page construction and again on every
         /// pull-to-refresh.
         /// </summary>
-        private readonly string Uri2 = publicValues.ApiUrl + "usr/GetMylists/";
+        private readonly string ListsUrl = publicValues.ApiUrl + "usr/GetMylists/";
         public searchPage()
         {
             InitializeComponent();
@@ -53,19 +53,19 @@ namespace GarvaVia.PublicViews
             var httpclient = new HttpClient();
 
             //download data from the url
-            var downloadString = await httpclient.GetStringAsync(Uri2);
+            var downloadString = await httpclient.GetStringAsync(ListsUrl);
             // The list shows the deserialized object's myLinks directly, so a null result from the
             // service leaves nothing to bind.
-            var myVideos = JsonConvert.DeserializeObject<Services_Links_lists>(downloadString);
+            var myLists = JsonConvert.DeserializeObject<Services_Links_lists>(downloadString);
 
             //bind it to the list view
-            LinksList.ItemsSource = myVideos.myLinks;
-            ServicesList.ItemsSource = myVideos.KhadmatList;
+            LinksList.ItemsSource = myLists.myLinks;
+            ServicesList.ItemsSource = myLists.KhadmatList;
         }
         private void SearchBar_SearchButtonPressed(object sender, EventArgs e)
         {
-            string emp = BTNSearchByService.Text;
-            Navigation.PushModalAsync(new UserSearchResult(emp));
+            string reqNumber = BTNSearchByService.Text;
+            Navigation.PushModalAsync(new UserSearchResult(reqNumber));
 
         }
 
