@@ -9,13 +9,13 @@ namespace GarvaVia.AdminViews
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AdminMaster : MasterDetailPage
     {
-        public List<AdminMasterPageItem> MenuLIst { get; set; }
+        public List<AdminMasterPageItem> MenuList { get; set; }
         public AdminMaster()
         {
             InitializeComponent();
 
             // Menu order here is the drawer's display order.
-            MenuLIst = new List<AdminMasterPageItem>
+            MenuList = new List<AdminMasterPageItem>
             {
                 new AdminMasterPageItem() { Title = "Admin Home" , Icon= "home.png",TargetType= typeof(AdminHome)},
                new AdminMasterPageItem() { Title = "Categories" , Icon= "categories.png",TargetType= typeof(Categories)},
@@ -23,7 +23,7 @@ namespace GarvaVia.AdminViews
                new AdminMasterPageItem() { Title = "Add Center" , Icon= "center.png",TargetType= typeof(AdminAddNewCenter)},
                new AdminMasterPageItem() { Title = "LogOut" , Icon= "logout.png",TargetType= typeof(GarvaVia.PublicViews.searchPage)},
             };
-            navigationDrawerList.ItemsSource = MenuLIst;
+            navigationDrawerList.ItemsSource = MenuList;
 
 
             //first page

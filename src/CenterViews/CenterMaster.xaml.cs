@@ -12,7 +12,7 @@ namespace GarvaVia.CenterViews
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CenterMaster : MasterDetailPage
     {
-        public List<CenterMasterPageItem> MenuLIst { get; set; }
+        public List<CenterMasterPageItem> MenuList { get; set; }
         public string usr_name = "";
 
         public CenterMaster(string usrName)
@@ -24,9 +24,9 @@ namespace GarvaVia.CenterViews
             publicValues.setmyCurrent_user_Name(usr_name);
             InitializeComponent();
 
-            MenuLIst = new List<CenterMasterPageItem>();
-            // userrName exists only after InitializeComponent, so this must follow it.
-            userrName.Text = usr_name;
+            MenuList = new List<CenterMasterPageItem>();
+            // userName exists only after InitializeComponent, so this must follow it.
+            userName.Text = usr_name;
 
             //add menu Items
             var page1 = new CenterMasterPageItem() { Title = "Center Home", Icon = "home.png", TargetType = typeof(CenterHome) };
@@ -41,13 +41,13 @@ namespace GarvaVia.CenterViews
             // OnMenuItemSelected checks for searchPage.
             var page6 = new CenterMasterPageItem() { Title = "LogOut", Icon = "logout.png", TargetType = typeof(PublicViews.searchPage) };
 
-            MenuLIst.Add(page1);
-            MenuLIst.Add(page2);
-            MenuLIst.Add(page3);
-            MenuLIst.Add(page4);
-            MenuLIst.Add(page5);
-            MenuLIst.Add(page6);
-            navigationDrawerList.ItemsSource = MenuLIst;
+            MenuList.Add(page1);
+            MenuList.Add(page2);
+            MenuList.Add(page3);
+            MenuList.Add(page4);
+            MenuList.Add(page5);
+            MenuList.Add(page6);
+            navigationDrawerList.ItemsSource = MenuList;
 
             // Replaces the empty NavigationPage declared in XAML so the centre home shows first.
             Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(CenterHome)));

@@ -62,7 +62,7 @@ namespace GarvaVia.CenterViews
             Requested_Service_ID.Text = DetailRequest.Requested_Service_ID.ToString();
             Requested_Service_Name.Text = DetailRequest.Requested_Service_Name;
             Request_Current_Status.Text = DetailRequest.Request_Current_Status;
-            Clint_Name.Text = DetailRequest.ClientName;
+            Client_Name.Text = DetailRequest.ClientName;
             Request_Create_Date.Text = DetailRequest.Request_Create_Date.ToString();
         }
         private void ADDComment_Button_Clicked(object sender, EventArgs e)

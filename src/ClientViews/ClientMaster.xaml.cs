@@ -13,26 +13,26 @@ namespace GarvaVia.ClientViews
         /// <summary>
         /// Bound as the drawer's ItemsSource; the order of entries sets the order of the menu rows.
         /// </summary>
-        public List<ClientMasterPageItem> MenuLIst { get; set; }
+        public List<ClientMasterPageItem> MenuList { get; set; }
         public ClientMaster(string username)
         {
             // Stored before any page is built, so the profile page created below can read the
             // current user name.
             publicValues.setmyCurrent_user_Name(username);
             InitializeComponent();
-            MenuLIst = new List<ClientMasterPageItem>();
+            MenuList = new List<ClientMasterPageItem>();
 
-            this.userrName.Text = username;
+            this.userName.Text = username;
 
             var page1 = new ClientMasterPageItem() { Title = "my requests", Icon = "request2.png", TargetType = typeof(RequestsPage) };
             var page2 = new ClientMasterPageItem() { Title = "profile", Icon = "profile.png", TargetType = typeof(Client_myProfile) };
             var page3 = new ClientMasterPageItem() { Title = "Log out", Icon = "logout.png", TargetType = typeof(searchPage) };
 
-            MenuLIst.Add(page1);
-            MenuLIst.Add(page2);
-            MenuLIst.Add(page3);
+            MenuList.Add(page1);
+            MenuList.Add(page2);
+            MenuList.Add(page3);
 
-            navigationDrawerList.ItemsSource = MenuLIst;
+            navigationDrawerList.ItemsSource = MenuList;
             // The profile page is the first detail page shown, before any menu entry is picked.
             Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(Client_myProfile)));
         }

@@ -26,7 +26,7 @@ namespace GarvaVia.Tests
             Choose("datatestListView", "1001");
             WaitFor(() => Phone.Screen.Parent is CenterRequestDetails, "the request's details");
             WaitFor(() => Text("Request_Number") == "1001", "request 1001");
-            Assert.Equal("client@tracking.example", Text("Clint_Name"));
+            Assert.Equal("client@tracking.example", Text("Client_Name"));
             Assert.Equal("Screen replacement", Text("Requested_Service_Name"));
             Assert.Equal("In repair", Text("Request_Current_Status"));
             Tab("Request States");
