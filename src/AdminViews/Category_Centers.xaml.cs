@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Newtonsoft.Json.Converters;
 
 namespace GarvaVia.AdminViews
 {

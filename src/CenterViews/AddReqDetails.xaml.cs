@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using GarvaVia;
 using System.Net.Http;
 using Newtonsoft.Json;
 using System.Text;
@@ -51,7 +50,7 @@ namespace GarvaVia.CenterViews
                       Client_Request = MyId,
                       Service_Status = stateName.Text,
                       Status_Details = details.Text,
-                      Create_Date = System.DateTime.Now,
+                      Create_Date = DateTime.Now,
                   }), Encoding.UTF8, "application/json");
 
                 HttpResponseMessage response;

@@ -1,6 +1,5 @@
 namespace GarvaVia.CenterViews
 {
-    using GarvaVia.CenterViews;
     using GarvaVia.Models;
     using Newtonsoft.Json;
     using System;

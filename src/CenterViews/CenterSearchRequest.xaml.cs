@@ -4,7 +4,6 @@ using System;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using System.Xml.Serialization;
 
 namespace GarvaVia.CenterViews
 {
@@ -37,7 +36,7 @@ namespace GarvaVia.CenterViews
 
             if (results != 0)
             {
-                await Navigation.PushAsync(new CenterRequestDetails((int)results));
+                await Navigation.PushAsync(new CenterRequestDetails(results));
             }
 
             else

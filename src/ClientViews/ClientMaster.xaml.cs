@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.Design;
 using GarvaVia.MenuItems;
 using GarvaVia.PublicViews;
 using Xamarin.Forms;

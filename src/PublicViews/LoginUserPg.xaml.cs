@@ -55,15 +55,15 @@ namespace GarvaVia.PublicViews
             {
                 await Navigation.PushModalAsync(new CenterMaster(name));
             }
-            else if(Messagecheck.ToString() == "BriterenRoly")
+            else if(Messagecheck == "BriterenRoly")
             {
                 await Navigation.PushModalAsync(new AdminMaster());
             }
-            else if(Messagecheck.ToString() == "CenterUsers")
+            else if(Messagecheck == "CenterUsers")
             {
                 await Navigation.PushModalAsync(new ClientMaster(name));
             }
-            else if(Messagecheck.ToString() == "false")
+            else if(Messagecheck == "false")
             {
                 await DisplayAlert("تنبيه", "الاسم او كلمة المرور خاطئه", "اوك");
             }

@@ -3,8 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace GarvaVia.PublicViews 
 { 
-	[Xamarin.Forms.Xaml.XamlCompilationAttribute(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	public partial class Page1 : Xamarin.Forms.ContentPage
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class Page1 : ContentPage
 	{
 		public Page1()
 		{

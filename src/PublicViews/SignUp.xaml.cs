@@ -1,12 +1,10 @@
 using GarvaVia.Models;
 using Newtonsoft.Json;
 using System;
-using System.CodeDom.Compiler;
 using System.Net;
 using System.Net.Http;
 using System.Text;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace GarvaVia.PublicViews
