@@ -93,9 +93,7 @@ namespace PhoneStandIn
         /// </summary>
         public static Page Screen => Run(() =>
         {
-            var app = Application.Current;
-            var modals = app.MainPage.Navigation.ModalStack;
-            Page page = modals.Count > 0 ? modals[modals.Count - 1] : app.MainPage;
+            Page page = TopPage(Application.Current);
             while (true)
             {
                 Page inner = page is FlyoutPage flyout ? flyout.Detail
@@ -114,11 +112,18 @@ namespace PhoneStandIn
         public static void Back() => Run(() =>
         {
             var navigation = Application.Current.MainPage.Navigation;
-            var modals = navigation.ModalStack;
-            var top = modals.Count > 0 ? modals[modals.Count - 1] : Application.Current.MainPage;
-            if (!top.SendBackButtonPressed() && modals.Count > 0)
+            if (!TopPage(Application.Current).SendBackButtonPressed() && navigation.ModalStack.Count > 0)
                 navigation.PopModalAsync();
         });
+
+        /// <summary>
+        /// The page on top: the last modal page, else MainPage.
+        /// </summary>
+        static Page TopPage(Application app)
+        {
+            var modals = app.MainPage.Navigation.ModalStack;
+            return modals.Count > 0 ? modals[modals.Count - 1] : app.MainPage;
+        }
 
         /// <summary>
         /// The screen as text: its labels, buttons, entries, pickers and each list's rows.

@@ -147,9 +147,7 @@ namespace GarvaVia.Tests
             WaitFor(() => Find<Label>(name) != null, name);
             Phone.Run(() =>
             {
-                var image = ((StackLayout)Find<Label>(name).Parent).Children.OfType<Image>().First();
-                foreach (var tap in image.GestureRecognizers.OfType<TapGestureRecognizer>())
-                    tap.SendTapped(image);
+                SendTaps(((StackLayout)Find<Label>(name).Parent).Children.OfType<Image>().First());
             });
         }
     }

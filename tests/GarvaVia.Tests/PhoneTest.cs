@@ -30,7 +30,7 @@ namespace GarvaVia.Tests
 
         public void Dispose()
         {
-            api.StopAsync().GetAwaiter().GetResult();
+            StopApi();
             // What would have stopped the app on a phone fails the test.
             Assert.Empty(Phone.Errors);
         }
@@ -80,9 +80,17 @@ namespace GarvaVia.Tests
                 if (view is Button button)
                     ((IButtonController)button).SendClicked();
                 else
-                    foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
-                        tap.SendTapped(view);
+                    SendTaps(view);
             });
+        }
+
+        /// <summary>
+        /// Taps a view that is not a button: its tap gestures take the tap. Runs on the main thread.
+        /// </summary>
+        protected static void SendTaps(View view)
+        {
+            foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                tap.SendTapped(view);
         }
 
         /// <summary>
@@ -99,12 +107,17 @@ namespace GarvaVia.Tests
         }
 
         static Cell Row(ListView list, string text) => ((ITemplatedItemsView<Cell>)list).TemplatedItems
-            .FirstOrDefault(cell => cell is TextCell t ? t.Text == text
-                : ((ViewCell)cell).View.Descendants().OfType<Label>().Any(l => l.Text == text));
+            .FirstOrDefault(cell => Labels(cell).Contains(text));
 
         protected static string[] Rows(string listName) => Phone.Run(() => ((ITemplatedItemsView<Cell>)Find<ListView>(listName)).TemplatedItems
-            .Select(cell => cell is TextCell t ? t.Text : string.Join(" ", ((ViewCell)cell).View.Descendants().OfType<Label>().Select(l => l.Text)))
+            .Select(cell => string.Join(" ", Labels(cell)))
             .ToArray());
+
+        /// <summary>
+        /// The texts a row shows: a text cell's text, or each label of a view cell.
+        /// </summary>
+        static string[] Labels(Cell cell) => cell is TextCell t ? new[] { t.Text }
+            : ((ViewCell)cell).View.Descendants().OfType<Label>().Select(l => l.Text).ToArray();
 
         /// <summary>
         /// Opens the drawer's menu entry of the signed-in page.
